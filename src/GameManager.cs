@@ -31,6 +31,7 @@ public class GameManager : MonoBehaviour
     {
         IsClicked = false;
         DemonIsHit = false;
+        TouchSymbol.ResetGlobal();
     }
 
     // Use this for initialization
@@ -137,10 +138,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Destroyed tiles compare equal to null in Unity, so this drops tiles already disposed.
-        while(goCurrTile.Contains(null))
-        {
-            goCurrTile.Remove(null);
-        }
+        goCurrTile.RemoveAll(tile => tile == null);
 
         if (goCurrTile.Count > 0)
         {
