@@ -54,7 +54,7 @@ namespace UnityEngine
                 Send(behaviour, "Start");
             }
             Send("FixedUpdate");
-            if (clicked != null && clicked.activeInHierarchy)
+            if (clicked != null)
             {
                 foreach (MonoBehaviour behaviour in Behaviours(new[] { clicked }))
                 {
