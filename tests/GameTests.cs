@@ -163,7 +163,7 @@ public class GameTests
         // Hit a combo symbol where one shows; else clear a tile, which gives its symbol another material.
         for (int step = 0; step < 1000 && Panels().Count > 0; ++step)
         {
-            GameObject hit = Symbols.FirstOrDefault(s => combo.Contains(Material(s)) && Panels().Any(p => p.name == Material(s)));
+            GameObject hit = Symbols.FirstOrDefault(s => Panels().Any(p => p.name == Material(s)));
             GameObject symbol = hit ?? Symbols.FirstOrDefault(s => Tiles.Any(t => Face(t) == Material(s)));
             int left = Panels().Count;
             Run(symbol == null ? "wait 0.5" : "click " + symbol.name);
