@@ -56,7 +56,7 @@ public class DemonSelect : MonoBehaviour
                 specTimer += Time.deltaTime;
             }
         }
-        else
+        else if (specTimer >= fSpecTimer)
         {
             goPicPlane.transform.GetComponent<Renderer>().
                 material = arrDemonPortraits[iChosen];

@@ -13,6 +13,7 @@ public class FadeEffectUI : MonoBehaviour {
     private Color colorFadeOut = new Color(27.0f / 255.0f, 27.0f / 255.0f, 27.0f / 255.0f);
     public float MaxTimer;
     private float timer;
+    private float fadeStart;
     private bool isReady;
 
     private float specTimer;
@@ -34,6 +35,7 @@ public class FadeEffectUI : MonoBehaviour {
 
         colorToFadeTo = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         myPanel.CrossFadeColor(colorToFadeTo, fadeTime, true, true);
+        fadeStart = Time.time;
         isReady = true;
     }
 
@@ -41,9 +43,8 @@ public class FadeEffectUI : MonoBehaviour {
     {
         if (isReady)
         {
-            // Time.time is seconds since startup, so this fade only runs its full 3 s if FadeFunc
-            // is called near scene start; later calls give t of 1 at once.
-            float t = Mathf.InverseLerp(0, greyTime, Time.time);
+            // Fades over greyTime seconds from the FadeFunc call.
+            float t = Mathf.InverseLerp(fadeStart, fadeStart + greyTime, Time.time);
 
             Camera.main.backgroundColor = Color.Lerp(colorToFadeTo, colorFadeOut, t);
         }

@@ -37,11 +37,10 @@ public class GameManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Shuffle of all textures; Random.Range(0, i) excludes i, so an element never stays in its
-        // own slot on the step that visits it.
+        // Shuffle of all textures.
         for (int i = listAllTextures.Count - 1; i > 0; --i)
         {
-            int rand = Random.Range(0, i);
+            int rand = Random.Range(0, i + 1);
             Material temp = listAllTextures[i];
             listAllTextures[i] = listAllTextures[rand];
             listAllTextures[rand] = temp;
@@ -59,7 +58,7 @@ public class GameManager : MonoBehaviour
 
         for (int i = listSymbols.Count - 1; i > 0; --i)
         {
-            int rand = Random.Range(0, i);
+            int rand = Random.Range(0, i + 1);
             GameObject temp = listSymbols[i];
             listSymbols[i] = listSymbols[rand];
             listSymbols[rand] = temp;

@@ -24,9 +24,7 @@ public class Rotate : MonoBehaviour
             float x = Mathf.Sin(rad) * fRadius;
             float y = Mathf.Cos(rad) * fRadius;
 
-            // transform.position.z is added on top of transform.position, so children sit at twice
-            // the parent's z.
-            Vector3 myVec = new Vector3(x, (y), transform.position.z) + 
+            Vector3 myVec = new Vector3(x, (y), 0) + 
                 transform.position;
             
             transform.GetChild(i).transform.position = myVec;

@@ -5,6 +5,7 @@ public class TypeText : MonoBehaviour
 {
     public float MaxTimer;
     private float timer;
+    private float hideTimer;
     public float letterPause = 0.2f;
 
     string message;
@@ -56,17 +57,16 @@ public class TypeText : MonoBehaviour
             }
         }
 
-        // After AllDone, this text hides one second later; timer is shared with the chain delay
-        // above.
+        // After AllDone, this text hides one second later.
         if (AllDone && gameObject.GetComponent<Renderer>().enabled)
         {
-            if(timer >= 1)
+            if(hideTimer >= 1)
             {
                 gameObject.GetComponent<Renderer>().enabled = false;
             }
             else
             {
-                timer += Time.deltaTime;
+                hideTimer += Time.deltaTime;
             }
         }
     }

@@ -38,7 +38,7 @@ public class GameTests
         Assert.Null(Find("Text2"));
 
         Run("click Button");
-        Run("wait 3");
+        Run("wait 3.1");
         Assert.Equal(new Color(27 / 255f, 27 / 255f, 27 / 255f), Camera.main.backgroundColor);
         Assert.NotNull(Find("Switcher"));
         Assert.Equal("First text", Text("Text1"));
@@ -57,6 +57,7 @@ public class GameTests
 
         Run("wait 5");
         Assert.Equal(Color.white, Camera.main.backgroundColor);
+        Assert.False(Find("Text1").GetComponent<Renderer>().enabled);
         Assert.Null(Find("Flashy background"));
         Run("click");
         Assert.Equal("Summon Room", Engine.Scene);
@@ -69,6 +70,8 @@ public class GameTests
         Run("wait 0.1");
         Assert.Null(Find("Picture"));
         DemonSelect select = The<DemonSelect>();
+        Run("click");
+        Assert.Equal("Summon Room", Engine.Scene);
 
         Run("click Summoning circle");
         Run("wait 1");
