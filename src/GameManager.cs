@@ -102,16 +102,11 @@ public class GameManager : MonoBehaviour
         {
             for (int i = 0; i < texList.Length; ++i)
             {
-                var a = texList[i] != null && go != null;
-                var b = false;
-                    if (a) {
-                        // Runtime material names carry an " (Instance)" suffix, hence Contains
-                        // rather than equality.
-                        b = go.transform.GetComponent<Renderer>().material.name.Contains(
-                        texList[i].name);
-                    }
-
-                if (a && b)
+                // Runtime material names carry an " (Instance)" suffix, hence Contains
+                // rather than equality.
+                if (texList[i] != null && go != null &&
+                    go.transform.GetComponent<Renderer>().material.name.Contains(
+                        texList[i].name))
                 {
                     texList[i] = null;
                     break;
@@ -179,16 +174,10 @@ public class GameManager : MonoBehaviour
                 {
                     for (int i = 0; i < goTemp.Length; ++i)
                     {
-                        var a = goTemp[i] != null && goCopy != null;
-                        var b = false;
-                        if (a)
-                        {
-                            b = goCopy.transform.GetChild(0).transform.
+                        if (goTemp[i] != null && goCopy != null &&
+                            goCopy.transform.GetChild(0).transform.
                                 GetComponent<Renderer>().material.name.Contains(
-                            goTemp[i].transform.GetComponent<Renderer>().material.name);
-                        }
-
-                        if (a && b)
+                            goTemp[i].transform.GetComponent<Renderer>().material.name))
                         {
                             goTemp[i] = null;
                             break;
