@@ -31,15 +31,15 @@ public class WinComboDisplay : MonoBehaviour
     {
         // Panels are laid out left to right from the template's x, fShift apart: with fShift 1,
         // three combo entries sit at x, x+1, x+2.
-        float a = goPanel.transform.position.x;
+        float startX = goPanel.transform.position.x;
         iMaxHit = gameManager.seqWinCombo.Count;
 
         for (int i = 0; i < iMaxHit; ++i)
         {
-            Vector3 vecBackShiftReturn = goPanel.transform.position;
-            vecBackShiftReturn = new Vector3(a + fShift * i, vecBackShiftReturn.y, vecBackShiftReturn.z);
+            Vector3 vecPanelPos = goPanel.transform.position;
+            vecPanelPos = new Vector3(startX + fShift * i, vecPanelPos.y, vecPanelPos.z);
 
-            GameObject go = Instantiate(goPanel, vecBackShiftReturn,
+            GameObject go = Instantiate(goPanel, vecPanelPos,
                 goPanel.transform.rotation) as GameObject;
             go.transform.GetComponent<Renderer>().material = gameManager.seqWinCombo[i];
             go.name = gameManager.seqWinCombo[i].name;
