@@ -69,7 +69,7 @@ public class FadeEffectUI : MonoBehaviour {
     /// Once typing is done, flashes cycle through matFlashes in order for fSpecTimer seconds, then
     /// the background goes white and a mouse press loads the summon room.
     /// </summary>
-    new void FixedUpdate()
+    void FixedUpdate()
     {
         if (TypeText.AllDone)
         {

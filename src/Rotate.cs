@@ -24,7 +24,7 @@ public class Rotate : MonoBehaviour
             float x = Mathf.Sin(rad) * fRadius;
             float y = Mathf.Cos(rad) * fRadius;
 
-            Vector3 myVec = new Vector3(x, (y), 0) + 
+            Vector3 myVec = new Vector3(x, y, 0) + 
                 transform.position;
             
             transform.GetChild(i).transform.position = myVec;
