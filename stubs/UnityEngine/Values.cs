@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public static Color Lerp(Color from, Color to, float t)
         {
-            t = Mathf.InverseLerp(0, 1, t);
+            t = System.Math.Clamp(t, 0, 1);
             return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t,
                 from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
         }
